@@ -320,6 +320,8 @@ public class CharSelectControl : MonoBehaviour {
 	}
 
 	public void BuyCharacter () {
+		characters.SetPlayerUnlocked(currentChar, true);
+		newSelected = true;
 	}
 
 	public void SelectChar () {

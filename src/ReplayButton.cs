@@ -66,5 +66,7 @@ public class ReplayButton : MonoBehaviour {
     }
 
     public void disableAds() {
+        PlayerPrefs.SetInt("AdsDisabled", 1);
+        PlayerPrefs.Save();
     }
 }

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public static class CameraExtensions {
+
+	/// <summary>
+	/// The world rectangle an orthographic camera sees.
+	/// </summary>
+	public static Bounds OrthographicBounds (this Camera camera) {
+		float screenAspect = (float)Screen.width / (float)Screen.height;
+		float cameraHeight = camera.orthographicSize * 2;
+		return new Bounds(camera.transform.position, new Vector3(cameraHeight * screenAspect, cameraHeight, 0));
+	}
+}
