@@ -18,6 +18,9 @@ public static class Commands
 		string scene = Host.Scene;
 		switch (words[0]) {
 			case "load":
+				// The level the game sets on its own way into the scene; Second sets its own.
+				if (rest == "First" || rest == "Tutorial" || rest == "Third")
+					GameSystem.gameLevel = rest == "Third" ? 3 : 1;
 				Host.Load(rest);
 				break;
 			case "run":

@@ -88,7 +88,7 @@ public static class Scenes
 			GameObject root = Prefab(names[i], typeof(AudioSource), typeof(Animator));
 			GameObject skeleton = Make("Skeleton", root.transform);
 			skeleton.tag = "Player";
-			skeleton.Add<Rigidbody>(r => r.mass = 10);
+			skeleton.Add<Rigidbody>(r => r.mass = 20);
 			skeleton.Add<SphereCollider>();
 			skeleton.Add<MeshRenderer>();
 			// The bones where the horn's weight stops for these two models.

@@ -53,6 +53,7 @@ public class ReplayButton : MonoBehaviour {
         if (hasBeenClicked == false) {
             Debug.Log("Loading " + scene);
             hasBeenClicked = true;
+            GameSystem.gameLevel = 1; // a menu load starts from level 1; Second sets its own level in RocketController.Awake
             AudioSource buttonSrc = GameObject.Find("UserInterface").GetComponent<AudioSource>();
             buttonSrc.PlayOneShot(buttonSound);
             GameObject hider = GameObject.Find("Hider");
