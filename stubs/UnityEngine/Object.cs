@@ -22,7 +22,7 @@ namespace UnityEngine
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name;
 
-		public static void Destroy(Object obj, float t = 0f) { if (obj) Engine.destroyQueue.Add((obj, Time.time + t)); }
+		public static void Destroy(Object obj, float t = 0f) { if (obj) Engine.destroyQueue.Add((obj, Engine.clock + t)); }
 
 		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object =>
@@ -147,7 +147,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		/// <summary>Calls the named method after the given game time; it survives disabling and dies with the object.</summary>
-		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.clock + time));
 	}
 
 	public class ScriptableObject : Object { }
