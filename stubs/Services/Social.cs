@@ -9,7 +9,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 }
@@ -41,10 +40,8 @@ namespace UnityEngine
 
 		class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; private set; }
 			public void Authenticate(Action<bool> callback)
 			{
-				authenticated = true;
 				Console.WriteLine("[social] signed in");
 				callback?.Invoke(true);
 			}

@@ -54,31 +54,25 @@ namespace UnityEngine
 		public bool isTrigger;
 	}
 
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-	}
+	public class SphereCollider : Collider { }
 
 	public class BoxCollider : Collider { }
 
 	public struct ContactPoint
 	{
 		public Collider thisCollider, otherCollider;
-		public Vector3 point;
 	}
 
 	public class Collision
 	{
 		public readonly GameObject gameObject;
-		public readonly Collider collider;
 		public readonly ContactPoint[] contacts;
 		public Transform transform => gameObject.transform;
 
 		internal Collision(Collider self, Collider other)
 		{
 			gameObject = other.gameObject;
-			collider = other;
-			contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other, point = other.transform.position } };
+			contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other } };
 		}
 	}
 
@@ -139,9 +133,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
 		public bool loop;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 
@@ -155,7 +148,6 @@ namespace UnityEngine
 		/// <summary>Host only: the state entered when the named bool turns true.</summary>
 		public void AddState(string boolName, StateMachineBehaviour behaviour) => states.Add((boolName, behaviour));
 
-		public bool GetBool(string name) => on.Contains(name);
 		public void SetBool(string name, bool value)
 		{
 			if (!value) {
@@ -180,7 +172,6 @@ namespace UnityEngine
 		internal int entered;
 		internal float gravityModifier;
 
-		public bool isPlaying => playing;
 		public bool IsAlive() => playing;
 		public void Play() => playing = true;
 		public void Stop(bool withChildren = true)

@@ -23,7 +23,6 @@ namespace UnityEngine
 		internal static readonly bool[] buttons = new bool[3], downs = new bool[3], ups = new bool[3];
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; internal set; }
-		public static bool GetMouseButton(int button) => buttons[button];
 		public static bool GetMouseButtonDown(int button) => downs[button];
 		public static bool GetMouseButtonUp(int button) => ups[button];
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
@@ -72,7 +71,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteKey(string key) => Values.Remove(key);
-		public static void DeleteAll() => Values.Clear();
 		public static void Save() => File.WriteAllText(file, JsonSerializer.Serialize(Values));
 
 		static string Get(string key, char type) => Values.TryGetValue(key, out string v) && v[0] == type ? v.Substring(1) : null;
