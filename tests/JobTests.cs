@@ -146,6 +146,8 @@ public class JobTests
 		Assert.Equal(3, Game.Count<DeathBlowUp>());
 		Assert.Equal((Game.Player.heightScore + 10).ToString(), Game.Text("TotalScore"));
 		Assert.True(PlayerPrefs.HasKey("GameLast"));
+		Game.Do("run 3");
+		Assert.Equal(0, Game.Count<DeathBlowUp>());
 		Assert.Empty(Game.Errors);
 	}
 
@@ -161,10 +163,13 @@ public class JobTests
 
 		Game.Do("hit Skeleton HornCherub(Clone)");
 		Assert.Equal(5, Game.Player.bonusScore);
-		Game.Do("hit Skeleton Bible");
-		Assert.False(Bubble.reactToPlayer);
-		Game.Do("run 5");
-		Assert.True(Bubble.reactToPlayer);
+		// The holy flame lets the player through the gate's bubble for 5 s; then it pops.
+		Game.Do("hit Skeleton Bible", "run 1");
+		GameObject bubble = Game.Find("Bubble(Clone)");
+		Game.Do("hit Skeleton Bubble(Clone)", "run 0.02");
+		Assert.True(bubble);
+		Game.Do("run 4.1", "hit Skeleton Bubble(Clone)", "run 0.02");
+		Assert.False(bubble);
 		Assert.Empty(Game.Errors);
 	}
 
@@ -220,6 +225,7 @@ public class JobTests
 		Game.Fresh();
 		Game.Do("load First", "run 0.02");
 		GameSystem system = Object.FindObjectOfType<GameSystem>();
+		Assert.Equal(5f * 540 / 960, system.boundsRight, 4);
 		Assert.Equal(system.boundsLeft - 0.5f, Game.Find("LeftWall").transform.position.x, 3);
 		Assert.Equal(system.boundsRight + 0.5f, Game.Find("RightWall").transform.position.x, 3);
 		Transform[] clouds = Object.FindObjectsOfType<Cloud>().Select(c => c.transform).ToArray();

@@ -201,6 +201,41 @@ public class RuleTests
 		Game.Fresh();
 		Game.Do("load Second", "run 9.5", "hit Rocket Bottom", "run 0.1", "click RestartButton", "run 1.1");
 		Assert.Equal("First", Host.Scene);
-		Assert.Equal(Game.Find("CannonLauncher").transform, Game.Find("Player").transform.parent);
+		Assert.Same(Game.Find("CannonLauncher").transform, Game.Find("Player").transform.parent);
+	}
+
+	[Fact]
+	public void LevelTwo_SatellitesBelow155_InvaderPairsAbove250_DragSteersWithinTheScreen()
+	{
+		Game.Fresh();
+		Game.Do("load Second", "run 9.3");
+		Assert.Equal(1, Game.Count<SatelliteController>());
+		Assert.Equal(0, Game.Count<SpaceInvader>());
+		Game.Find("Main Camera").transform.position = new Vector3(0, 300, -10);
+		Game.Do("run 3.1");
+		Assert.Equal(2, Game.Count<SpaceInvader>());
+		Game.Do("run 2.1");
+		Assert.True(Game.Count<EnergyBall>() >= 2);
+
+		Game.Do("press 270 480 Rocket", "move 540 480", "run 1");
+		GameSystem system = Object.FindObjectOfType<GameSystem>();
+		Assert.Equal(system.boundsRight, Game.Find("Rocket").transform.position.x, 1);
+	}
+
+	[Fact]
+	public void BowCherubs_TakeDiagonalSlotsAboveThePlayer_AnArrowSticksWhereItHits()
+	{
+		Game.Fresh();
+		Game.Do("load Third", "run 4.5");
+		Game.Skeleton.GetComponent<Rigidbody>().isKinematic = true;
+		Game.Skeleton.position = new Vector3(0, 50, 0);
+		Game.Do("run 0.02");
+		float[] heights = System.Array.ConvertAll(Object.FindObjectsOfType<BowCherub>(), b => b.transform.position.y - 50);
+		Assert.Equal(new float[] { 5, 10, 15, 20 }, heights);
+
+		Game.Do("run 0.02", "hit Skeleton Arrow");
+		Transform arrow = Object.FindObjectOfType<Arrow>().transform;
+		Assert.Same(Game.Skeleton, arrow.parent);
+		Assert.Empty(Game.Errors);
 	}
 }
