@@ -71,6 +71,14 @@ public static class Scenes
 		Make(name, parent, 270, y, ui: true).Add<Button>(b => b.onClick.AddListener(() => onClick()));
 	}
 
+	static void LeaderboardButton(Transform parent)
+	{
+		GameObject board = Make("LeaderboardButton", parent, ui: true);
+		board.Add<Button>();
+		board.Add<OpenLeaderboard>();
+		Make("LeaderboardLabel", board.transform, ui: true).Add<Text>().gameObject.Add<SetText>();
+	}
+
 	static CanvasGroup Group(Transform parent, string name, float alpha = 1, bool interactable = true)
 	{
 		return Make(name, parent, ui: true).Add<CanvasGroup>(g => { g.alpha = alpha; g.interactable = interactable; });
@@ -173,10 +181,7 @@ public static class Scenes
 		GameObject removeAds = Make("RemoveAds", canvas, ui: true);
 		removeAds.Add<Button>();
 		removeAds.Add<IAPButton>(p => { p.productId = "remove_ads"; p.onPurchaseComplete.AddListener(product => menu.disableAds()); });
-		GameObject board = Make("LeaderboardButton", canvas, ui: true);
-		board.Add<Button>();
-		board.Add<OpenLeaderboard>();
-		Make("LeaderboardLabel", board.transform, ui: true).Add<Text>().gameObject.Add<SetText>();
+		LeaderboardButton(canvas);
 		OpenMoreGames more = Make("MoreGames", canvas, ui: true).Add<OpenMoreGames>();
 		more.gameObject.Add<Button>(b => b.onClick.AddListener(more.OnClicked));
 		Make("Hider", canvas, ui: true).Add<Image>().gameObject.Add<FadeOut>(f => f.fadeSpeed = 1);
@@ -291,10 +296,7 @@ public static class Scenes
 		Button(restart, "RestartButton", menu.ReloadStart, 400);
 		FacebookController share = Make("ShareButton", restart, ui: true).Add<FacebookController>();
 		share.gameObject.Add<Button>(b => b.onClick.AddListener(share.ClickShare));
-		GameObject board = Make("LeaderboardButton", restart, ui: true);
-		board.Add<Button>();
-		board.Add<OpenLeaderboard>();
-		Make("LeaderboardLabel", board.transform, ui: true).Add<Text>().gameObject.Add<SetText>();
+		LeaderboardButton(restart);
 		Make("PostScoreButton", restart, ui: true).Add<Button>().gameObject.Add<PostScore>();
 	}
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's UI: events, Canvas, CanvasGroup, Text, Image, Button and Slider.
 // A button is clicked by the host; it answers only while it and its canvas groups are interactable.
-using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
