@@ -79,6 +79,12 @@ public static class Scenes
 		Make("LeaderboardLabel", board.transform, ui: true).Add<Text>().gameObject.Add<SetText>();
 	}
 
+	/// <summary>The menu handler the scene's buttons call, with the sound it plays.</summary>
+	static ReplayButton Menu() => Make("UserInterface", null).Add<AudioSource>().gameObject.Add<ReplayButton>(r => r.buttonSound = Sound);
+
+	/// <summary>The full-screen image that fades the scene in, and that scene changes fade out with.</summary>
+	static void Hider(Transform canvas) => Make("Hider", canvas, ui: true).Add<Image>().gameObject.Add<FadeOut>(f => f.fadeSpeed = 1);
+
 	static CanvasGroup Group(Transform parent, string name, float alpha = 1, bool interactable = true)
 	{
 		return Make(name, parent, ui: true).Add<CanvasGroup>(g => { g.alpha = alpha; g.interactable = interactable; });
@@ -133,13 +139,13 @@ public static class Scenes
 		Make("Characters", null).Add<Characters>(c => c.characterObjects = CharacterPrefabs());
 		Make("SFX", null).Add<AudioSource>().gameObject.Add<SFXGlobal>(s => s.fart = s.whip = s.cameraFlash = s.clang = s.impact = s.smack = Sound);
 		GameSystem system = Make("GameSystem", null).Add<GameSystem>(set);
-		ReplayButton menu = Make("UserInterface", null).Add<AudioSource>().gameObject.Add<ReplayButton>(r => r.buttonSound = Sound);
+		ReplayButton menu = Menu();
 		Transform canvas = Make("Canvas", null, ui: true).Add<Canvas>().transform;
 		Make("Score", canvas, 270, 900, ui: true).Add<Text>(t => t.text = "0");
 		Transform pause = Group(canvas, "Pause Panel", 0, false).transform;
 		Button(pause, "PauseButton", system.PauseGame, 920);
 		Button(canvas, "MenuButton", menu.LoadMenu, 40);
-		Make("Hider", canvas, ui: true).Add<Image>().gameObject.Add<FadeOut>(f => f.fadeSpeed = 1);
+		Hider(canvas);
 		Make("PlayerHolder", null);
 		Make("Enemies", null);
 		return system;
@@ -152,7 +158,7 @@ public static class Scenes
 		Make("Characters", null).Add<Characters>(c => c.characterObjects = characters);
 		Make("PlayerHolder", null);
 		Make("PopSound", null).Add<AudioSource>();
-		ReplayButton menu = Make("UserInterface", null).Add<AudioSource>().gameObject.Add<ReplayButton>(r => r.buttonSound = Sound);
+		ReplayButton menu = Menu();
 		Make("LeaderboardInit", null).Add<LeaderboardInit>(l => l.leaderboardIds = new LEADERBOARDIDS { LEADERBOARDID = "title_best" });
 
 		Transform canvas = Make("Canvas", null, ui: true).Add<Canvas>(c => c.scaleFactor = 1.5f).transform;
@@ -184,7 +190,7 @@ public static class Scenes
 		LeaderboardButton(canvas);
 		OpenMoreGames more = Make("MoreGames", canvas, ui: true).Add<OpenMoreGames>();
 		more.gameObject.Add<Button>(b => b.onClick.AddListener(more.OnClicked));
-		Make("Hider", canvas, ui: true).Add<Image>().gameObject.Add<FadeOut>(f => f.fadeSpeed = 1);
+		Hider(canvas);
 	}
 
 	static void LevelOne(bool tutorial)
