@@ -104,6 +104,7 @@ public class RocketController : MonoBehaviour {
 			// Invoke calls.
 			this.gameObject.GetComponent<RocketController> ().enabled = false;
 			Invoke ("LoadNextLevel", 3);
+			return;
 		}
 
 		if (cameraFollow) {

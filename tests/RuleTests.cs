@@ -166,7 +166,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void LevelTwo_FiveBubblesKillTheBoss_ThenThirdLoadsWithHeightAndBonusCarried()
+	public void LevelTwo_FiveBubblesKillTheBoss_ThenTheRocketDropsAndThirdLoadsWithHeightAndBonusCarried()
 	{
 		Game.Fresh();
 		Game.Do("load Second", "run 9.3");
@@ -174,6 +174,10 @@ public class RuleTests
 		for (int hit = 0; hit < 5; hit++)
 			Assert.True(Game.RunUntil(() => Host.Contact(Game.Find("BeamCollider"), Game.Find("Bubble")), 9));
 		Assert.Equal(500, Game.Player.bonusScore);
+		Assert.True(Game.RunUntil(() => Game.Find("Main Camera").transform.position.y >= 526, 30));
+		float rocketHeight = Game.Find("Rocket").transform.position.y;
+		Game.Do("run 1");
+		Assert.True(Game.Find("Rocket").transform.position.y < rocketHeight - 10);
 		Assert.True(Game.RunUntil(() => Host.Scene == "Third", 30));
 		Assert.Equal(530, GameSystem.heightScore);
 		Assert.Equal(500, GameSystem.bonusScore);
