@@ -72,9 +72,7 @@ public class CharSelectControl : MonoBehaviour {
 		// Converts the saved index to a pixel offset, so the strip opens on the saved character.
 		int chosen = saved * moveSize;
 		rect.position = new Vector3(rect.position.x - chosen, rect.position.y, rect.position.z);
-		// This holds a pixel offset, not an index, until the first snap in ControlCheck rewrites
-		// it with an index.
-		charSelected = chosen;
+		charSelected = saved;
 
 		charName = GameObject.Find("CharName").GetComponent<Text>();
 		charDesc = GameObject.Find("CharDesc").GetComponent<Text>();

@@ -28,6 +28,12 @@ public class JobTests
 		Game.Do("run 0.1", "click Selector");
 		Assert.Equal(4, PlayerPrefs.GetInt("Character"));
 		Assert.Equal(1f, Game.Get<CanvasGroup>("Chosen").alpha);
+
+		// The pick opens the strip again, also where the strip sits between two pixels.
+		Game.Do("load TitleScreen");
+		Game.Find("Strip").transform.position += new Vector3(0.5f, 0, 0);
+		Game.Do("run 0.1");
+		Assert.Equal("Baby Cow", Game.Text("CharName"));
 		Assert.Empty(Game.Errors);
 	}
 
