@@ -5,6 +5,7 @@ using UnityEngine.UI;
 // Ads
 using UnityEngine.Advertisements;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Runs the level spawners each physics step, places the player at scene load, gates the video ad
@@ -128,7 +129,7 @@ public class GameSystem : MonoBehaviour {
                 // First run only records a start time; no ad can play until a later launch finds
                 // both GameStart and GameLast.
                 if (!PlayerPrefs.HasKey("GameStart")) {
-                    PlayerPrefs.SetString("GameStart", DateTime.Now.ToString());
+                    PlayerPrefs.SetString("GameStart", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                     PlayerPrefs.Save();
                     Debug.Log("No game start, setting to current");
                 }
@@ -141,9 +142,9 @@ public class GameSystem : MonoBehaviour {
                         string last = PlayerPrefs.GetString("GameLast");
                         Debug.Log("Last Game Ended: " + last);
 
-                        // Both stamps are written with DateTime.Now.ToString() and parsed with the
-                        // current culture, so a culture change between runs can make Parse throw.
-                        TimeSpan diff = DateTime.Parse(last) - DateTime.Parse(start);
+                        // Both stamps are written and parsed in the invariant culture, so they read
+                        // the same whatever the device's culture.
+                        TimeSpan diff = DateTime.Parse(last, CultureInfo.InvariantCulture) - DateTime.Parse(start, CultureInfo.InvariantCulture);
                         int minutes = (int)diff.TotalMinutes;
 
                         Debug.Log("Time Played: " + minutes + " minutes");
@@ -153,7 +154,7 @@ public class GameSystem : MonoBehaviour {
                         // 5 to 60 minutes plays one. For example, 12 minutes plays an ad and 90
                         // minutes only resets GameStart.
                         if (minutes > 60) {
-                            PlayerPrefs.SetString("GameStart", DateTime.Now.ToString());
+                            PlayerPrefs.SetString("GameStart", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                         }
                         else if (minutes >= 5) {
                             playAd = true;
@@ -335,7 +336,7 @@ public class GameSystem : MonoBehaviour {
             Debug.Log("Ad is showing");
 
             // Restart Timer
-            PlayerPrefs.SetString("GameStart", DateTime.Now.ToString());
+            PlayerPrefs.SetString("GameStart", DateTime.Now.ToString(CultureInfo.InvariantCulture));
         }
 
         gamePausable = true;

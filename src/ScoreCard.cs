@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Sits on the TotalScore text. At game over it writes the total (height plus this run's and the
@@ -18,7 +19,7 @@ public class ScoreCard : MonoBehaviour {
 			int total = player.heightScore + player.bonusScore + GameSystem.bonusScore;
 			GetComponent<Text>().text = total.ToString();
 
-			PlayerPrefs.SetString("GameLast", DateTime.Now.ToString());
+			PlayerPrefs.SetString("GameLast", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			PlayerPrefs.Save();
 		}
 	}

@@ -1,4 +1,5 @@
 // One short test for each job the game offers, through the scenes as the example builds them.
+using System.Globalization;
 using System.Linq;
 using TalroDor.social;
 using UnityEngine;
@@ -207,6 +208,21 @@ public class JobTests
 		Assert.Contains("[ads] showing", Game.Output.ToString());
 		Game.Do("run 0.1");
 		Assert.NotEqual("12/13/2026 10:00:00", PlayerPrefs.GetString("GameStart"));
+
+		// Stamps saved before the device's culture changed still read.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo dayFirst = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		dayFirst.DateTimeFormat.ShortDatePattern = "dd.MM.yyyy";
+		dayFirst.DateTimeFormat.DateSeparator = ".";
+		PlayerPrefs.SetString("GameStart", "12/13/2026 10:00:00");
+		try {
+			CultureInfo.CurrentCulture = dayFirst;
+			Game.Do("load First");
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal(3, Game.Output.ToString().Split("[ads] showing").Length);
+		Assert.Empty(Game.Errors);
 	}
 
 	[Fact]
