@@ -523,6 +523,7 @@ public class GameSystem : MonoBehaviour {
                                 // Once there are five or more invaders, nothing more spawns until
                                 // some are gone.
                                 if (FindObjectsOfType<SpaceInvader>().Length < 5) {
+                                    bool clear = true;
                                     // Check if any other invaders are in the way (may need to reposition
                                     foreach (SpaceInvader invader in FindObjectsOfType<SpaceInvader>()) {
                                         Vector3 other = invader.transform.position;
@@ -532,16 +533,17 @@ public class GameSystem : MonoBehaviour {
                                             // Is in same direction side, check position and get range
                                             float top = other.y + 1.5f;
                                             float bottom = other.y - 1.5f;
-                                            // Spawns once for every same-side invader more than
-                                            // 1.5 units away vertically, so several can stack up
-                                            // in one step; one within 1.5 units does not stop the
-                                            // others from spawning.
-                                            if (pos.y > top || pos.y < bottom) {
-                                                // Clear range
-                                                Instantiate(spaceInvader, pos, Quaternion.Euler(0f, 270f, 6f), GameObject.Find("SpaceInvaders").transform);
-                                                spaceInvaderWaitTime = 0; // restart timer
+                                            // A same-side invader within 1.5 units vertically
+                                            // blocks the spawn line.
+                                            if (!(pos.y > top || pos.y < bottom)) {
+                                                clear = false;
                                             }
                                         }
+                                    }
+                                    if (clear) {
+                                        // Clear range
+                                        Instantiate(spaceInvader, pos, Quaternion.Euler(0f, 270f, 6f), GameObject.Find("SpaceInvaders").transform);
+                                        spaceInvaderWaitTime = 0; // restart timer
                                     }
                                 }
 

@@ -87,9 +87,9 @@ public class SatelliteController : MonoBehaviour {
 			}
 		} else if (playFadeOut) {
 			fadeOutPassed += Time.deltaTime;
-			audioSource.volume = fadeOutPassed - 0.5f;
+			audioSource.volume = 0.5f - fadeOutPassed / 2;
 			if (fadeOutPassed > fadeOutTime) {
-				playFadeIn = false;
+				playFadeOut = false;
 				audioSource.volume = 0;
 			}
 		}
@@ -103,6 +103,7 @@ public class SatelliteController : MonoBehaviour {
 		audioSource.time = Random.Range (0f, 20f);
 		audioSource.Play ();
 		audioSource.volume = 0;
+		fadeOutPassed = 0;
 		playFadeIn = true;
 		playFadeOut = false;
 	}
@@ -110,6 +111,7 @@ public class SatelliteController : MonoBehaviour {
 	void turnOffCollider()
 	{
 		GetComponent<SphereCollider> ().enabled = false;
+		fadeOutPassed = 0;
 		playFadeOut = true;
 		playFadeIn = false;
 	}

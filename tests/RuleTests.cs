@@ -227,6 +227,35 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void BossInvaders_SpawnOnlyWhereNoInvaderOnTheirSideHoldsTheLine()
+	{
+		Game.Fresh();
+		Game.Do("load Second", "run 9.3");
+		Game.Find("Main Camera").transform.position = new Vector3(0, 496.5f, -10);
+		GameObject invader = Object.FindObjectOfType<GameSystem>().spaceInvader;
+		foreach (float x in new[] { -4f, 4f })
+			foreach (float y in new[] { 494f, 498f })
+				Object.Instantiate(invader, new Vector3(x, y, 0), Quaternion.identity, Game.Find("SpaceInvaders").transform);
+		Game.Do("run 13");
+		Assert.Equal(4, Game.Count<SpaceInvader>());
+	}
+
+	[Fact]
+	public void Satellite_FadesItsSoundInWhenArmed_AndOutWhenDisarmed()
+	{
+		Game.Fresh();
+		Game.Do("load Second", "run 0.02");
+		SatelliteController satellite = Object.FindObjectOfType<SatelliteController>();
+		SphereCollider armed = satellite.GetComponent<SphereCollider>();
+		AudioSource sound = satellite.GetComponent<AudioSource>();
+		foreach (bool on in new[] { true, false, true }) {
+			Assert.True(Game.RunUntil(() => armed.enabled == on, 5));
+			Game.Do("run 0.5");
+			Assert.Equal(0.25f, sound.volume, 2);
+		}
+	}
+
+	[Fact]
 	public void BowCherubs_TakeDiagonalSlotsAboveThePlayer_AnArrowSticksWhereItHits()
 	{
 		Game.Fresh();
