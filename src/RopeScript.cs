@@ -12,6 +12,7 @@ public class RopeScript : MonoBehaviour {
 
 	private Vector3[] segmentPos;
 	private GameObject[] joints;
+	private CharacterJoint targetJoint;
 	private LineRenderer line;
 	private int segments;
 	private bool rope;
@@ -35,8 +36,11 @@ public class RopeScript : MonoBehaviour {
 
 	void OnEnable () 
 	{
-		// The rope is rebuilt on every enable. The target must already be set, as RocketController
-		// does in Start before enabling this component.
+		// The rope is rebuilt on every enable, in place of one still standing. The target must
+		// already be set, as RocketController does in Start before enabling this component.
+		if (rope) {
+			DestroyRope ();
+		}
 		BuildRope ();
 	
 	}
@@ -70,9 +74,9 @@ public class RopeScript : MonoBehaviour {
 	{
 		line = gameObject.GetComponent<LineRenderer>();
 		// The point count is the distance times resolution, truncated. For example, 9 units at 0.5
-		// gives 4 points. There must be at least two points, because the ends use indices 0 and
-		// segments-1 and denom is segments-1.
-		segments = (int)(Vector3.Distance (transform.position, target.transform.position) * resolution);
+		// gives 4 points. It is at least two, because the ends use indices 0 and segments-1 and
+		// denom is segments-1.
+		segments = Mathf.Max (2, (int)(Vector3.Distance (transform.position, target.transform.position) * resolution));
 		line.SetVertexCount (segments);
 
 		segmentPos = new Vector3[segments];
@@ -94,6 +98,7 @@ public class RopeScript : MonoBehaviour {
 
 		// The target hangs off the last joint with the same twist and swing limits as the chain.
 		CharacterJoint tempCJ = target.gameObject.AddComponent<CharacterJoint> ();
+		targetJoint = tempCJ;
 		tempCJ.connectedBody = joints[joints.Length-1].transform.GetComponent<Rigidbody> ();
 		tempCJ.swingAxis = swingAxis;
 		SoftJointLimit limit = tempCJ.lowTwistLimit;
@@ -164,9 +169,10 @@ public class RopeScript : MonoBehaviour {
 		// LateUpdate hides the line once rope is false.
 		rope = false;
 
-		for (int i = 0; i < joints.Length-1; i++) {
+		for (int i = 0; i < joints.Length; i++) {
 			Destroy (joints[i]);
 		}
+		Destroy (targetJoint);
 
 		segmentPos = new Vector3[0];
 		joints = new GameObject[0];

@@ -142,6 +142,14 @@ public class JobTests
 		Assert.Equal(1, PlayerPrefs.GetInt("MaxLevel"));
 		Game.Do("run 9.2");
 		Assert.True(Game.Count<CharacterJoint>() > 1);
+		// Enabled again, the rope is built anew in place of the old one, with both ends however
+		// close the player is: one joint between them and the player's own.
+		RopeScript rope = Game.Get<RopeScript>("Rocket");
+		rope.enabled = false;
+		Game.Skeleton.position = Game.Find("Rocket").transform.position - new Vector3(0, 3, 0);
+		rope.enabled = true;
+		Game.Do("run 0.02");
+		Assert.Equal(2, Game.Count<CharacterJoint>());
 		Game.Do("run 7.1");
 		Assert.Null(Game.Find("Instruction1"));
 

@@ -178,6 +178,7 @@ public class RuleTests
 		float rocketHeight = Game.Find("Rocket").transform.position.y;
 		Game.Do("run 1");
 		Assert.True(Game.Find("Rocket").transform.position.y < rocketHeight - 10);
+		Assert.Equal(0, Game.Count<CharacterJoint>());
 		Assert.True(Game.RunUntil(() => Host.Scene == "Third", 30));
 		Assert.Equal(530, GameSystem.heightScore);
 		Assert.Equal(500, GameSystem.bonusScore);
