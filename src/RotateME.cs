@@ -6,11 +6,12 @@ public class RotateME : MonoBehaviour
 	public float rotateY;
 	public float rotateZ;
 	public bool rotate = true;
+	private Vector3 angles;
 
 	// Use this for initialization
 	void Start()
 	{
-
+		angles = gameObject.transform.rotation.eulerAngles;
 	}
 
 	// Update is called once per frame
@@ -22,8 +23,9 @@ public class RotateME : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Adds the per-second rates, scaled by frame time, to the current Euler angles. The rates are
-	/// therefore degrees per second regardless of frame rate.
+	/// Adds the per-second rates, scaled by frame time, to the Euler angles kept since Start, as
+	/// read-back angles would fold near ninety degrees of X. The rates are therefore degrees per
+	/// second regardless of frame rate.
 	/// </summary>
 	public void Rotate()
 	{
@@ -34,9 +36,8 @@ public class RotateME : MonoBehaviour
 
 		Vector3 rotation = new Vector3 (rotX, rotY, rotZ);
 
-		Vector3 rotate2 = gameObject.transform.rotation.eulerAngles;
-		rotate2 += rotation;
+		angles += rotation;
 
-		gameObject.transform.rotation = Quaternion.Euler (rotate2);
+		gameObject.transform.rotation = Quaternion.Euler (angles);
 	}
 }

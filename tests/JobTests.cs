@@ -119,7 +119,12 @@ public class JobTests
 		Game.Fresh();
 		GameSystem.gameLoop = true;
 		GameSystem.heightScore = 650;
-		Game.Do("load First", "run 7.9");
+		Game.Do("load First");
+		// The vortex spins on about X too, past the upright.
+		Object.FindObjectOfType<RotateME>().rotateX = 90;
+		Game.Do("run 7.9");
+		Vector3 spun = Quaternion.Euler(711, 0, 711) * Vector3.up;
+		Assert.True((spun - Game.Find("Vortex(Clone)").transform.up).magnitude < 0.05f);
 		Assert.Null(Game.Find("cannon"));
 		Assert.All(Game.Player.GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
 		Assert.Equal(0f, Game.Skeleton.GetComponent<Rigidbody>().velocity.magnitude);
