@@ -11,7 +11,7 @@ public class Arrow : MonoBehaviour
     /// </summary>
     public void Hit(Collision collision)
     {
-        if (!collided)
+        if (!collided && collidable)
         {
             collided = true;
             Animator cherubAnim = transform.parent.gameObject.GetComponent<Animator>();

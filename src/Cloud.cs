@@ -30,9 +30,8 @@ public class Cloud : MonoBehaviour {
 			if(transform.position.x < minX) {
 				ResetCloud();
 			} else {
-				// Steps by fixedDeltaTime inside Update, so the speed is per frame rather than per
-				// second.
-				transform.position = new Vector3(transform.position.x + (speed * Time.fixedDeltaTime), transform.position.y, transform.position.z);
+				// The speed is in units per second, whatever the frame rate.
+				transform.position = new Vector3(transform.position.x + (speed * Time.deltaTime), transform.position.y, transform.position.z);
 			}
 		}
 	}

@@ -129,11 +129,11 @@ public class RocketController : MonoBehaviour {
 			// y angle leans at 50°/s until it reaches 160 or 200.
 			if (dist.x > 1) {
 				if (rig.rotation.eulerAngles.y > 160) {
-					rig.rotation = Quaternion.Euler (rig.rotation.x, rig.rotation.eulerAngles.y - 50 * Time.deltaTime, rig.rotation.y);
+					rig.rotation = Quaternion.Euler (rig.rotation.eulerAngles.x, rig.rotation.eulerAngles.y - 50 * Time.deltaTime, rig.rotation.eulerAngles.z);
 				}
 			} else if (dist.x < -1) {
 				if (rig.rotation.eulerAngles.y < 200) {
-					rig.rotation = Quaternion.Euler (rig.rotation.x, rig.rotation.eulerAngles.y + 50 * Time.deltaTime, rig.rotation.y);
+					rig.rotation = Quaternion.Euler (rig.rotation.eulerAngles.x, rig.rotation.eulerAngles.y + 50 * Time.deltaTime, rig.rotation.eulerAngles.z);
 				}
 			} else {
 				FixRocketRotation();
@@ -181,14 +181,14 @@ public class RocketController : MonoBehaviour {
 	{
 		if (rig.rotation.eulerAngles.y != 185) {
 			if (rig.rotation.eulerAngles.y < 180) {
-				rig.rotation = Quaternion.Euler (rig.rotation.x, rig.rotation.eulerAngles.y + 50 * Time.deltaTime, rig.rotation.y);
+				rig.rotation = Quaternion.Euler (rig.rotation.eulerAngles.x, rig.rotation.eulerAngles.y + 50 * Time.deltaTime, rig.rotation.eulerAngles.z);
 				if (rig.rotation.eulerAngles.y > 175) {
-					rig.rotation = Quaternion.Euler (rig.rotation.x, 180, rig.rotation.y);
+					rig.rotation = Quaternion.Euler (rig.rotation.eulerAngles.x, 180, rig.rotation.eulerAngles.z);
 				}
 			} else if (rig.rotation.eulerAngles.y > 180) {
-				rig.rotation = Quaternion.Euler (rig.rotation.x, rig.rotation.eulerAngles.y - 50 * Time.deltaTime, rig.rotation.y);
+				rig.rotation = Quaternion.Euler (rig.rotation.eulerAngles.x, rig.rotation.eulerAngles.y - 50 * Time.deltaTime, rig.rotation.eulerAngles.z);
 				if (rig.rotation.eulerAngles.y < 185) {
-					rig.rotation = Quaternion.Euler (rig.rotation.x, 180, rig.rotation.y);
+					rig.rotation = Quaternion.Euler (rig.rotation.eulerAngles.x, 180, rig.rotation.eulerAngles.z);
 				}
 			}
 		}

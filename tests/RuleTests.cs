@@ -267,9 +267,14 @@ public class RuleTests
 		float[] heights = System.Array.ConvertAll(Object.FindObjectsOfType<BowCherub>(), b => b.transform.position.y - 50);
 		Assert.Equal(new float[] { 5, 10, 15, 20 }, heights);
 
-		Game.Do("run 0.02", "hit Skeleton Arrow");
-		Transform arrow = Object.FindObjectOfType<Arrow>().transform;
-		Assert.Same(Game.Skeleton, arrow.parent);
+		// The lowest cherub shoots once it has flown in and the player rises to its height.
+		Arrow arrow = Object.FindObjectOfType<Arrow>();
+		Game.Do("run 2");
+		Game.Skeleton.GetComponent<Rigidbody>().velocity = new Vector3(0, 20, 0);
+		Game.Skeleton.position = new Vector3(0, 54, 0);
+		Assert.True(Game.RunUntil(() => arrow.collidable, 1));
+		Game.Do("hit Skeleton Arrow");
+		Assert.Same(Game.Skeleton, arrow.transform.parent);
 		Assert.Empty(Game.Errors);
 	}
 }
